@@ -1,0 +1,11 @@
+using System;
+
+namespace USBTransfer
+{
+    public class SynchroException : Exception
+    {
+        public SynchroException()
+        {
+        }
+    }
+}
