@@ -512,6 +512,7 @@ namespace USBTransfer
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 			this.Tag = "";
 			this.Text = "Prototyping Board Manager";
+			this.Load += new System.EventHandler(this.RppMainForm_Load);
 			this.ResumeLayout(false);
 
 		}
@@ -1474,7 +1475,7 @@ namespace USBTransfer
 
 		public bool WRITE(uint realSA, uint realEA, byte[] data, bool swap)
 		{
-			requestOperation(swap?MSG.WRITE_OP_SWAP:MSG.WRITE_OP, realSA, realEA); 
+			requestOperation(swap?MSG.WRITE_SWAP_OP:MSG.WRITE_OP, realSA, realEA); 
 
 			if (!receivePreConfirmation()){
 				return false;

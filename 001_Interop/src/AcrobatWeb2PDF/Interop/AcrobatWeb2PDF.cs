@@ -619,7 +619,6 @@ namespace AcrobatWeb2PDF
     /// <summary>
     /// Delegate declaration.
     /// </summary>
-    [System.Runtime.InteropServices.TypeLibType(((short)(16)))]
     [System.Runtime.InteropServices.ComVisible(false)]
     public delegate void _IStatusEvents_OnDoneEventHandler([In()] int doneFlags);
     
@@ -627,20 +626,17 @@ namespace AcrobatWeb2PDF
     /// Delegate declaration.
     /// </summary>
     [System.Runtime.InteropServices.ComVisible(false)]
-    [System.Runtime.InteropServices.TypeLibType(((short)(16)))]
     public delegate void _IStatusEvents_PushErrorEventHandler([In()] [MarshalAs(UnmanagedType.IUnknown)] object pErrorInfo);
     
     /// <summary>
     /// Delegate declaration.
     /// </summary>
     [System.Runtime.InteropServices.ComVisible(false)]
-    [System.Runtime.InteropServices.TypeLibType(((short)(16)))]
     public delegate void _IStatusEvents_RequestAuthenticationEventHandler([In()] [MarshalAs(UnmanagedType.BStr)] string server, [In()] [MarshalAs(UnmanagedType.BStr)] string realm, [MarshalAs(UnmanagedType.BStr)] out string pUsername, [MarshalAs(UnmanagedType.BStr)] out string pPassword);
     
     /// <summary>
     /// Delegate declaration.
     /// </summary>
-    [System.Runtime.InteropServices.TypeLibType(((short)(16)))]
     [System.Runtime.InteropServices.ComVisible(false)]
     public delegate void _IStatusEvents_SetStateEventHandler([In()] int state);
 }
