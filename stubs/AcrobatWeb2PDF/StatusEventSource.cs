@@ -86,7 +86,7 @@ namespace AcrobatWeb2PDF.Stubs
         /// <summary>
         /// Asks the sinks for credentials; hands back the first answer given.
         /// </summary>
-        public bool FireRequestAuthentication(string server, string realm, out string username, out string password)
+        public void FireRequestAuthentication(string server, string realm, out string username, out string password)
         {
             username = null;
             password = null;
@@ -100,7 +100,6 @@ namespace AcrobatWeb2PDF.Stubs
                     password = sinkPassword;
                 }
             }
-            return username != null;
         }
         
         public void FireOnDone(StatusOnDoneFlags flags)
