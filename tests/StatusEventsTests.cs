@@ -76,6 +76,14 @@ namespace AcrobatWeb2PDF.Tests
         }
         
         [Fact]
+        public void RemovingAHandlerBeforeAnyWasAddedDoesNothing()
+        {
+            status.OnDone -= delegate(int doneFlags) { };
+            
+            Assert.Equal(0, acrobat.SinkCount);
+        }
+        
+        [Fact]
         public void DisposeUnadvisesEverySink()
         {
             int calls = 0;

@@ -61,7 +61,15 @@ namespace AcrobatWeb2PDF
     internal sealed partial class _IStatusEvents_EventProvider
     {
         
-        private void Finalize()
+        ~_IStatusEvents_EventProvider()
+        {
+            this.ReleaseConnectionPoint();
+        }
+        
+        /// <summary>
+        /// Unadvises every sink and releases the connection point.
+        /// </summary>
+        private void ReleaseConnectionPoint()
         {
             System.Threading.Monitor.Enter(this);
             try

@@ -125,7 +125,7 @@ namespace AcrobatWeb2PDF
                 System.Threading.Monitor.Enter(this);
                 try
                 {
-                    int count = this.m_aEventSinkHelpers.Count;
+                    int count = ((this.m_aEventSinkHelpers == null) ? 0 : this.m_aEventSinkHelpers.Count);
                     for (int index = 0; (index < count); index = (index + 1))
                     {
                         _IStatusEvents_SinkHelper helper = ((_IStatusEvents_SinkHelper)(this.m_aEventSinkHelpers[index]));
@@ -180,7 +180,7 @@ namespace AcrobatWeb2PDF
                 System.Threading.Monitor.Enter(this);
                 try
                 {
-                    int count = this.m_aEventSinkHelpers.Count;
+                    int count = ((this.m_aEventSinkHelpers == null) ? 0 : this.m_aEventSinkHelpers.Count);
                     for (int index = 0; (index < count); index = (index + 1))
                     {
                         _IStatusEvents_SinkHelper helper = ((_IStatusEvents_SinkHelper)(this.m_aEventSinkHelpers[index]));
@@ -235,7 +235,7 @@ namespace AcrobatWeb2PDF
                 System.Threading.Monitor.Enter(this);
                 try
                 {
-                    int count = this.m_aEventSinkHelpers.Count;
+                    int count = ((this.m_aEventSinkHelpers == null) ? 0 : this.m_aEventSinkHelpers.Count);
                     for (int index = 0; (index < count); index = (index + 1))
                     {
                         _IStatusEvents_SinkHelper helper = ((_IStatusEvents_SinkHelper)(this.m_aEventSinkHelpers[index]));
@@ -290,7 +290,7 @@ namespace AcrobatWeb2PDF
                 System.Threading.Monitor.Enter(this);
                 try
                 {
-                    int count = this.m_aEventSinkHelpers.Count;
+                    int count = ((this.m_aEventSinkHelpers == null) ? 0 : this.m_aEventSinkHelpers.Count);
                     for (int index = 0; (index < count); index = (index + 1))
                     {
                         _IStatusEvents_SinkHelper helper = ((_IStatusEvents_SinkHelper)(this.m_aEventSinkHelpers[index]));
@@ -324,7 +324,7 @@ namespace AcrobatWeb2PDF
         
         public void Dispose()
         {
-            this.Finalize();
+            this.ReleaseConnectionPoint();
             System.GC.SuppressFinalize(this);
         }
     }
