@@ -1,6 +1,7 @@
 namespace USBTransfer.Tests
 {
     using System;
+    using System.IO;
     using Xunit;
     
     
@@ -48,6 +49,23 @@ namespace USBTransfer.Tests
             Assert.Equal(32, pbm.PB_sectorsSAs.Length);
             Assert.Equal(8u, pbm.PB_userFirstSector);
             Assert.Equal(new uint[] { 0x180000, 0x1C0000 }, pbm.PB_altBitstreamsSAs);
+        }
+        
+        [Fact]
+        public void StartWithoutTheBoardsPBSFileLeavesTheSpecsUnloaded()
+        {
+            File.Move("PBS_files/Board1.pbs", "PBS_files/Board1.pbs.aside");
+            try
+            {
+                using (RppMainForm uninstalled = new RppMainForm())
+                {
+                    Assert.False(uninstalled.PBSpecsAreLoaded);
+                }
+            }
+            finally
+            {
+                File.Move("PBS_files/Board1.pbs.aside", "PBS_files/Board1.pbs");
+            }
         }
         
         [Fact]

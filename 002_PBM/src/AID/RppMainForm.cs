@@ -653,85 +653,89 @@ namespace USBTransfer
 			bool[] properties = new bool[14];
 			PBSpecsAreLoaded = false;								//	just in case of error in the file
 
+			if (!File.Exists(pb_specs_filename)){ return false; }	//	the board has not been installed yet
 			StreamReader pbsFile = 	new StreamReader(pb_specs_filename);
 			string auxStr;
-			while((auxStr = pbsFile.ReadLine()) != null){
-				if(auxStr.CompareTo("PROTOTYPING_BOARD_ID") == 0){
-					PB_id = uint.Parse(pbsFile.ReadLine());
-					properties[13] = true;
-					continue;
-				}
-				if(auxStr.CompareTo("PROTOTYPING_BOARD_NAME") == 0){
-					PB_name = pbsFile.ReadLine();
-					properties[0] = true;
-					continue;
-				}
-				if(auxStr.CompareTo("FPGA_DESCRIPTION") == 0){
-					PB_FPGA = pbsFile.ReadLine();
-					properties[1] = true;
-					continue; 
-				}
-				if(auxStr.CompareTo("FLASH_SIZE") == 0){
-					PB_flashSize = uint.Parse(pbsFile.ReadLine());
-					properties[2] = true;
-					continue;
-				}
-				if(auxStr.CompareTo("MAX_ERASE_TIME") == 0){
-					PB_maxEraseTime = uint.Parse(pbsFile.ReadLine());
-					properties[3] = true;
-					continue;
-				}
-				if(auxStr.CompareTo("BITSTREAM_SIZE") == 0){
-					PB_bitstreamSize = uint.Parse(pbsFile.ReadLine());
-					properties[4] = true;
-					continue;
-				}
-				if(auxStr.CompareTo("DEFAULT_BITSTREAM_STARTING_ADDRESS") == 0){
-					PB_defaultBitstreamSA = uint.Parse(pbsFile.ReadLine(), System.Globalization.NumberStyles.HexNumber);
-					properties[5] = true;
-					continue;
-				}
-				if(auxStr.CompareTo("USER_BITSTREAM_STARTING_ADDRESS") == 0){
-					PB_userBitstreamSA = uint.Parse(pbsFile.ReadLine(), System.Globalization.NumberStyles.HexNumber);
-					properties[6] = true;
-					continue;
-				}
-				if(auxStr.CompareTo("USER_DATA_STARTING_ADDRESS") == 0){
-					PB_userDataSA = uint.Parse(pbsFile.ReadLine(), System.Globalization.NumberStyles.HexNumber);
-					properties[7] = true;
-					continue;
-				}
-				if(auxStr.CompareTo("MAX_NUMBER_OF_ALTERNATIVE_BITSTREAMS") == 0){
-					PB_maxNoOfAltBitstreams = uint.Parse(pbsFile.ReadLine());
-					PB_altBitstreamsSAs = new uint[PB_maxNoOfAltBitstreams];
-					properties[8] = true;
-					continue;
-				}
-				if(auxStr.CompareTo("ALTERNATIVE_BITSTREAMS_STARTING_ADDRESSES") == 0 && properties[8]){
-					for(int i = 0; i < PB_altBitstreamsSAs.Length; ++i){
-						PB_altBitstreamsSAs[i] = uint.Parse(pbsFile.ReadLine(), System.Globalization.NumberStyles.HexNumber);
+			try{
+				while((auxStr = pbsFile.ReadLine()) != null){
+					if(auxStr.CompareTo("PROTOTYPING_BOARD_ID") == 0){
+						PB_id = uint.Parse(pbsFile.ReadLine());
+						properties[13] = true;
+						continue;
 					}
-					properties[9] = true;
-					continue;
-				}
-				if(auxStr.CompareTo("NUMBER_OF_SECTORS") == 0){
-					PB_sectorsSAs = new uint[uint.Parse(pbsFile.ReadLine())];
-					properties[10] = true;
-					continue;
-				}
-				if(auxStr.CompareTo("SECTORS_STARTING_ADDRESSES") == 0 && properties[10]){
-					for(int i = 0; i < PB_sectorsSAs.Length; ++i){
-						PB_sectorsSAs[i] = uint.Parse(pbsFile.ReadLine(), System.Globalization.NumberStyles.HexNumber);
-						if (PB_sectorsSAs[i] == PB_userDataSA){
-							PB_userFirstSector = (uint) i;
-							properties[11] = true;
+					if(auxStr.CompareTo("PROTOTYPING_BOARD_NAME") == 0){
+						PB_name = pbsFile.ReadLine();
+						properties[0] = true;
+						continue;
+					}
+					if(auxStr.CompareTo("FPGA_DESCRIPTION") == 0){
+						PB_FPGA = pbsFile.ReadLine();
+						properties[1] = true;
+						continue; 
+					}
+					if(auxStr.CompareTo("FLASH_SIZE") == 0){
+						PB_flashSize = uint.Parse(pbsFile.ReadLine());
+						properties[2] = true;
+						continue;
+					}
+					if(auxStr.CompareTo("MAX_ERASE_TIME") == 0){
+						PB_maxEraseTime = uint.Parse(pbsFile.ReadLine());
+						properties[3] = true;
+						continue;
+					}
+					if(auxStr.CompareTo("BITSTREAM_SIZE") == 0){
+						PB_bitstreamSize = uint.Parse(pbsFile.ReadLine());
+						properties[4] = true;
+						continue;
+					}
+					if(auxStr.CompareTo("DEFAULT_BITSTREAM_STARTING_ADDRESS") == 0){
+						PB_defaultBitstreamSA = uint.Parse(pbsFile.ReadLine(), System.Globalization.NumberStyles.HexNumber);
+						properties[5] = true;
+						continue;
+					}
+					if(auxStr.CompareTo("USER_BITSTREAM_STARTING_ADDRESS") == 0){
+						PB_userBitstreamSA = uint.Parse(pbsFile.ReadLine(), System.Globalization.NumberStyles.HexNumber);
+						properties[6] = true;
+						continue;
+					}
+					if(auxStr.CompareTo("USER_DATA_STARTING_ADDRESS") == 0){
+						PB_userDataSA = uint.Parse(pbsFile.ReadLine(), System.Globalization.NumberStyles.HexNumber);
+						properties[7] = true;
+						continue;
+					}
+					if(auxStr.CompareTo("MAX_NUMBER_OF_ALTERNATIVE_BITSTREAMS") == 0){
+						PB_maxNoOfAltBitstreams = uint.Parse(pbsFile.ReadLine());
+						PB_altBitstreamsSAs = new uint[PB_maxNoOfAltBitstreams];
+						properties[8] = true;
+						continue;
+					}
+					if(auxStr.CompareTo("ALTERNATIVE_BITSTREAMS_STARTING_ADDRESSES") == 0 && properties[8]){
+						for(int i = 0; i < PB_altBitstreamsSAs.Length; ++i){
+							PB_altBitstreamsSAs[i] = uint.Parse(pbsFile.ReadLine(), System.Globalization.NumberStyles.HexNumber);
 						}
+						properties[9] = true;
+						continue;
 					}
-					properties[12] = true;
-					continue;
+					if(auxStr.CompareTo("NUMBER_OF_SECTORS") == 0){
+						PB_sectorsSAs = new uint[uint.Parse(pbsFile.ReadLine())];
+						properties[10] = true;
+						continue;
+					}
+					if(auxStr.CompareTo("SECTORS_STARTING_ADDRESSES") == 0 && properties[10]){
+						for(int i = 0; i < PB_sectorsSAs.Length; ++i){
+							PB_sectorsSAs[i] = uint.Parse(pbsFile.ReadLine(), System.Globalization.NumberStyles.HexNumber);
+							if (PB_sectorsSAs[i] == PB_userDataSA){
+								PB_userFirstSector = (uint) i;
+								properties[11] = true;
+							}
+						}
+						properties[12] = true;
+						continue;
+					}
 				}
+			} finally {
+				pbsFile.Close();
 			}
-			pbsFile.Close();
 
 			// Check if file loaded was valid
 			for(int i = 0; i < properties.Length; ++i){
@@ -1009,6 +1013,7 @@ namespace USBTransfer
 			s.Position -= 4;
 			byte[] data = new byte [PB_bitstreamSize];
 			s.Read (data, 0, data.Length); // reads the rest...
+			s.Close();
 			return data;
 
 		}
@@ -1129,6 +1134,7 @@ namespace USBTransfer
 					bool finished = false;
 					while(!finished){	// while the chosen file is invalid...
 						if (openFileDialog1.ShowDialog() != DialogResult.OK){
+							disconnect();
 							return;
 						}
 						fileToUpload = openFileDialog1.OpenFile();
@@ -1704,6 +1710,7 @@ namespace USBTransfer
 					MessageBox.Show("apagar 50 sectores de 64kB", "Start");
 					for(int I = 0; I < 50; ++I){
 						if (!ERASE_SECTOR(I%10+8)){
+							disconnect();
 							return;
 						}
 					}
@@ -1711,12 +1718,13 @@ namespace USBTransfer
 					disconnect();
 				}
 
-				byte[] array64k = new byte[64536]; for (int i= 0; i< array64k.Length; ++i) { array64k[i] = (byte) i;}
+				byte[] array64k = new byte[65536]; for (int i= 0; i< array64k.Length; ++i) { array64k[i] = (byte) i;}
 				if (connect()){
 					// before anything
 					MessageBox.Show("escrever 50 sectores de 64kB", "Start");
 					for(int I = 0; I < 50; ++I){
 						if (!UPLOAD(array64k, array64k.Length, PB_sectorsSAs[I%10+8], false)){
+							disconnect();
 							return;
 						}
 					}
@@ -1730,6 +1738,7 @@ namespace USBTransfer
 					MessageBox.Show("upload 20 bitstream (207kB, 4sectores)", "Start");
 					for(int I = 0; I < 20; ++I){
 						if (!UPLOAD(arrayBS, arrayBS.Length, PB_userBitstreamSA, true)){
+							disconnect();
 							return;
 						}
 					}

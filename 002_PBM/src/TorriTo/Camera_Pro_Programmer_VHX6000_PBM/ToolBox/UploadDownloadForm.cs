@@ -270,8 +270,14 @@ namespace USBTransfer
 					if(owner.saveFileDialog1.ShowDialog()==DialogResult.OK)
 					{
 						Stream fw=owner.saveFileDialog1.OpenFile();
-						fw.Write(bufferStack,0,bufferStack.Length);
-						fw.Close();
+						try
+						{
+							fw.Write(bufferStack,0,bufferStack.Length);
+						}
+						finally
+						{
+							fw.Close();
+						}
 						MessageBox.Show("Data download complete.","Information");
 					}
 				}
