@@ -14,7 +14,7 @@
 #define FLASH_SIZE   0x200000u
 #define SECTOR_SIZE  0x10000u
 
-/* values of the MSG enum in DriverCalls.cs */
+/* values of the MSG enum in PBMEnums.cs */
 enum { OK = 1, SECTOR_SA_ERROR = 3, ERASE_OP = 4, READ_OP = 5, WRITE_OP = 6, WRITE_SWAP_OP = 7 };
 
 static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
