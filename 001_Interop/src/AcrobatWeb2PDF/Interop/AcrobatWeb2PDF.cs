@@ -74,26 +74,8 @@ namespace AcrobatWeb2PDF
         
         private void Init()
         {
-            System.Runtime.InteropServices.UCOMIConnectionPoint pCP = null;
-            System.Guid tmp = new System.Guid(new byte[] {
-                        32,
-                        222,
-                        31,
-                        12,
-                        59,
-                        84,
-                        54,
-                        74,
-                        158,
-                        212,
-                        9,
-                        136,
-                        208,
-                        221,
-                        130,
-                        54});
-            this.m_ConnectionPointContainer.FindConnectionPoint(ref tmp, out pCP);
-            this.m_ConnectionPoint = ((System.Runtime.InteropServices.UCOMIConnectionPoint)(pCP));
+            System.Guid iid = typeof(_IStatusEvents).GUID;
+            this.m_ConnectionPointContainer.FindConnectionPoint(ref iid, out this.m_ConnectionPoint);
             this.m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
         
@@ -109,9 +91,7 @@ namespace AcrobatWeb2PDF
                         this.Init();
                     }
                     _IStatusEvents_SinkHelper helper = new _IStatusEvents_SinkHelper();
-                    int cookie = 0;
-                    this.m_ConnectionPoint.Advise(helper, out cookie);
-                    helper.m_dwCookie = cookie;
+                    this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                     helper.m_OnDoneDelegate = value;
                     this.m_aEventSinkHelpers.Add(helper);
                 }
@@ -164,9 +144,7 @@ namespace AcrobatWeb2PDF
                         this.Init();
                     }
                     _IStatusEvents_SinkHelper helper = new _IStatusEvents_SinkHelper();
-                    int cookie = 0;
-                    this.m_ConnectionPoint.Advise(helper, out cookie);
-                    helper.m_dwCookie = cookie;
+                    this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                     helper.m_RequestAuthenticationDelegate = value;
                     this.m_aEventSinkHelpers.Add(helper);
                 }
@@ -219,9 +197,7 @@ namespace AcrobatWeb2PDF
                         this.Init();
                     }
                     _IStatusEvents_SinkHelper helper = new _IStatusEvents_SinkHelper();
-                    int cookie = 0;
-                    this.m_ConnectionPoint.Advise(helper, out cookie);
-                    helper.m_dwCookie = cookie;
+                    this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                     helper.m_PushErrorDelegate = value;
                     this.m_aEventSinkHelpers.Add(helper);
                 }
@@ -274,9 +250,7 @@ namespace AcrobatWeb2PDF
                         this.Init();
                     }
                     _IStatusEvents_SinkHelper helper = new _IStatusEvents_SinkHelper();
-                    int cookie = 0;
-                    this.m_ConnectionPoint.Advise(helper, out cookie);
-                    helper.m_dwCookie = cookie;
+                    this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                     helper.m_SetStateDelegate = value;
                     this.m_aEventSinkHelpers.Add(helper);
                 }
@@ -419,7 +393,7 @@ namespace AcrobatWeb2PDF
     /// </summary>
     [System.Runtime.InteropServices.ComImport()]
     [System.Runtime.InteropServices.Guid("0B7CDF29-6C7C-49EA-A96E-E56B35014661")]
-    [System.Runtime.InteropServices.TypeLibType(((short)(System.Runtime.InteropServices.TypeLibTypeFlags.FDispatchable | System.Runtime.InteropServices.TypeLibTypeFlags.FDual)))]
+    [System.Runtime.InteropServices.TypeLibType(System.Runtime.InteropServices.TypeLibTypeFlags.FDispatchable | System.Runtime.InteropServices.TypeLibTypeFlags.FDual)]
     public interface IWeb2PDF
     {
         
