@@ -71,11 +71,11 @@ static void execute_request(void)
 	switch (op) {
 	case READ_OP:
 		reply(flash + sa, ea - sa + 1);
-		reply_byte(1);
+		reply_byte(OK);
 		break;
 	case ERASE_OP:
 		memset(flash + sa, 0xFF, SECTOR_SIZE);
-		reply_byte(1);
+		reply_byte(OK);
 		break;
 	default:	/* WRITE_OP, WRITE_SWAP_OP: the data bytes follow */
 		write_address = sa;
@@ -89,7 +89,7 @@ static void receive(uint8_t b)
 	if (write_remaining > 0) {
 		flash[write_address++] = b;
 		if (--write_remaining == 0) {
-			reply_byte(1);
+			reply_byte(OK);
 		}
 	} else if (request_length > 0) {
 		request[request_length++] = b;

@@ -777,7 +777,7 @@ namespace USBTransfer
 			FT_Close();
 
 			if (ignorePBCB.Checked){
-				return loadPBSpecs(PBIdToPBSFilePath((uint) 1));
+				return loadPBSpecs(PBIdToPBSFilePath(1));
 			}
 			
 			uint pbCount, ftStatus;
@@ -803,9 +803,9 @@ namespace USBTransfer
 			} while (ftStatus != 0);
 			
 			//	try to envoke a response from the prototyping board...
-			ulong rxBuffWaitTime = 0, txBuffWaitTime = 0;
-			FT_GetStatus(ref rxBuffWaitTime, ref txBuffWaitTime);
-			if (rxBuffWaitTime != 0 || txBuffWaitTime != 0){
+			ulong rxBuffWaiting = 0, txBuffWaiting = 0;
+			FT_GetStatus(ref rxBuffWaiting, ref txBuffWaiting);
+			if (rxBuffWaiting != 0 || txBuffWaiting != 0){
 				FT_Close();
 				MessageBox.Show("The prototyping board is not responding as expected.\nPlease, reset the board and then try again.",
 					"Error");
@@ -1311,7 +1311,7 @@ namespace USBTransfer
 		{
 			if (sectorNumber < 0 || sectorNumber >= PB_sectorsSAs.Length){
 				MessageBox.Show("Error determining the starting address of sector " + Convert.ToString(sectorNumber) + ".\nThe sector number is invalid.", "Error");
-				return (uint) PB_flashSize;
+				return PB_flashSize;
 			}
 			return PB_sectorsSAs[sectorNumber];
 		}
@@ -1324,7 +1324,7 @@ namespace USBTransfer
 		{
 			if (sectorNumber < 0 || sectorNumber >= PB_sectorsSAs.Length){
 				MessageBox.Show("Error determining the ending address of sector " + Convert.ToString(sectorNumber) + ".\nThe sector number is invalid.", "Error");
-				return (uint) PB_flashSize;
+				return PB_flashSize;
 			}
 			return (sectorNumber == PB_sectorsSAs.Length-1)?(PB_flashSize-1):(PB_sectorsSAs[sectorNumber+1]-1);
 		}
@@ -1572,7 +1572,7 @@ namespace USBTransfer
 			if (!RECEIVE_BYTES(confirmation, 0 , 1)){
 				return false;
 			}
-			if (confirmation[0] == 1){
+			if (confirmation[0] == (byte) MSG.OK){
 				return true;
 			}
 			MessageBox.Show("Communication Protocol Violation Error:\n\nNo final confirmation received from the prototyping board.", "Error");
@@ -1678,9 +1678,7 @@ namespace USBTransfer
 		{
 			byte[] bytes = new byte[23];
 			char[] delimeters = new char[] {' ', ',', ';', '-', '/'};
-			string[] st = new string[45];
-			
-			st = stringWithBytes.Split(delimeters, 23);
+			string[] st = stringWithBytes.Split(delimeters, 23);
 			uint i;
 			for (i = 0; i<st.Length; ++i){
 				if (st[i].Length > 0){

@@ -428,7 +428,7 @@ namespace USBTransfer
             {
                 byte[] result;
 
-                if (asciiRB.Checked)
+                if (asciiMode)
                 {
                     result = new byte[sourceString.Length];
                     for (int i = 0; i < result.Length; i++)

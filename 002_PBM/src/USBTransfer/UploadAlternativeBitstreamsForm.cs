@@ -251,7 +251,7 @@ namespace USBTransfer
 		public bool prepare()
 		{
 			absNumberNUD.Minimum=new decimal(1);
-			absNumberNUD.Maximum=(decimal)owner.PB_altBitstreamsSAs.Length;
+			absNumberNUD.Maximum=owner.PB_altBitstreamsSAs.Length;
 			updateAddresses();
 			return true;
 		}
