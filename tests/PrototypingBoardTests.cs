@@ -6,7 +6,7 @@ namespace USBTransfer.Tests
     
     
     /// <summary>
-    /// The main form's board jobs, against the board stand-in and PBS_files\Board1.pbs in the working folder.
+    /// The main form's board operations, against the board stand-in and PBS_files\Board1.pbs in the working folder.
     /// </summary>
     public class PrototypingBoardTests : IDisposable
     {
